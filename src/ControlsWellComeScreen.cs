@@ -1,0 +1,89 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class ControlsWellComeScreen : MonoBehaviour
+{
+	public GameObject panelSetting;
+	public GameObject tg_sound;
+	public GameObject tg_music;
+
+
+	private Cdata cdt;
+	// Use this for initialization
+	void Start ()
+	{
+		panelSetting.SetActive (false);
+		cdt = new Cdata ();
+		// Stopping first keeps a play-on-awake source silent unless the flag allows it.
+		gameObject.GetComponent<AudioSource> ().Stop ();
+		Debug.Log (Cdata.instancle.isSound + "__" + Cdata.instancle.isMusic);
+		// Playback at start follows the sound flag, while the music flag only sets the switches.
+		if (Cdata.instancle.isSound) {
+			gameObject.GetComponent<AudioSource> ().Play ();
+
+		}	
+		if (!Cdata.instancle.isSound) {
+			tg_sound.GetComponent<Toggle> ().isOn = false;
+		}
+		if (Cdata.instancle.isMusic) {
+			// Music on also turns the sound switch on.
+			tg_sound.GetComponent<Toggle> ().isOn = true;
+			tg_music.GetComponent<Toggle> ().isOn = true;
+		}	
+		if (!Cdata.instancle.isMusic) {
+			tg_music.GetComponent<Toggle> ().isOn = false;
+		}	
+
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+
+	public void PlayClick ()
+	{
+		Application.LoadLevel ("PlayScreen");
+
+	}
+
+	public void Setting ()
+	{
+
+		panelSetting.SetActive (true);
+	}
+
+	public void MoreGame ()
+	{
+
+	}
+
+	public void onChangeSound (GameObject _tg)
+	{
+		// Switches are told apart only by GameObject name, so the two need distinct names; with
+		// equal names both branches run.
+		if (_tg.name == tg_sound.name) {
+			if (_tg.GetComponent<Toggle> ().isOn) {
+				Cdata.instancle.setSound (true);
+			} else {
+				Cdata.instancle.setSound (false);
+			}
+		} 
+		if (_tg.name == tg_music.name) {
+			if (_tg.GetComponent<Toggle> ().isOn) {
+				gameObject.GetComponent<AudioSource> ().Play ();
+				Cdata.instancle.setMusic (true);
+			} else {
+				gameObject.GetComponent<AudioSource> ().Stop ();
+				Cdata.instancle.setMusic (false);
+			}		
+		}
+	}
+
+	public void ClosePanel ()
+	{
+		panelSetting.SetActive (false);
+	}
+}
