@@ -56,8 +56,8 @@ public class ControlsShop : MonoBehaviour {
 		string _item = _btn_buy.name;
 		switch (_item) {
 		case "buy_1":
-			// The check is strictly greater, so a balance exactly equal to the price cannot buy.
-			if (shop.Coint > 1000) {
+			// A balance equal to the price buys.
+			if (shop.Coint >= 1000) {
 				shop.Coint -= 1000;
 				shop.lstItem [0].soluong++;
 			} else {
@@ -65,7 +65,7 @@ public class ControlsShop : MonoBehaviour {
 			}
 			break;
 		case "buy_2":
-			if (shop.Coint > 3000) {
+			if (shop.Coint >= 3000) {
 				shop.Coint -= 3000;
 				shop.lstItem [1].soluong++;
 			} else {
@@ -73,7 +73,7 @@ public class ControlsShop : MonoBehaviour {
 			}
 			break;
 		case "buy_3":
-			if (shop.Coint > 5000) {
+			if (shop.Coint >= 5000) {
 				shop.Coint -= 5000;
 				shop.lstItem [2].soluong++;
 			} else {

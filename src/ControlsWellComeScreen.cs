@@ -18,8 +18,8 @@ public class ControlsWellComeScreen : MonoBehaviour
 		// Stopping first keeps a play-on-awake source silent unless the flag allows it.
 		gameObject.GetComponent<AudioSource> ().Stop ();
 		Debug.Log (Cdata.instancle.isSound + "__" + Cdata.instancle.isMusic);
-		// Playback at start follows the sound flag, while the music flag only sets the switches.
-		if (Cdata.instancle.isSound) {
+		// Playback at start follows the music flag; each switch shows its own flag.
+		if (Cdata.instancle.isMusic) {
 			gameObject.GetComponent<AudioSource> ().Play ();
 
 		}	
@@ -27,8 +27,6 @@ public class ControlsWellComeScreen : MonoBehaviour
 			tg_sound.GetComponent<Toggle> ().isOn = false;
 		}
 		if (Cdata.instancle.isMusic) {
-			// Music on also turns the sound switch on.
-			tg_sound.GetComponent<Toggle> ().isOn = true;
 			tg_music.GetComponent<Toggle> ().isOn = true;
 		}	
 		if (!Cdata.instancle.isMusic) {
