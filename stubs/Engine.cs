@@ -15,23 +15,23 @@ namespace UnityEngine
 	{
 		public string name;
 
-		public static T Instantiate<T> (T original) where T : Object
+		public static GameObject Instantiate (GameObject original)
 		{
 			var map = new Dictionary<Object, Object> ();
-			Clone ((original as GameObject) ?? (original as Component).gameObject, null, map);
+			Clone (original, null, map);
 			// Fields that point into the original's own hierarchy point into the clone's.
 			foreach (var component in map.Values.OfType<MonoBehaviour> ())
 				foreach (var field in component.GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 					if (field.GetValue (component) is Object value && map.TryGetValue (value, out var inClone))
 						field.SetValue (component, inClone);
 			SceneManager.Awaken ();
-			return (T)map [original];
+			return (GameObject)map [original];
 		}
 
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object
+		public static GameObject Instantiate (GameObject original, Vector3 position, Quaternion rotation)
 		{
 			var clone = Instantiate (original);
-			((clone as GameObject) ?? (clone as Component).gameObject).transform.localPosition = position;
+			clone.transform.localPosition = position;
 			return clone;
 		}
 
