@@ -44,13 +44,13 @@ namespace UnityEngine.SceneManagement
 			Awaken ();
 		}
 
-		static List<MonoBehaviour> Behaviours () =>
-			objects.Where (o => o.active).SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ();
+		/// <summary>The components of type T on the scene's active objects.</summary>
+		static List<T> Active<T> () => objects.Where (o => o.active).SelectMany (o => o.components.OfType<T> ()).ToList ();
 
 		/// <summary>Awake, once, for each behaviour of an active object.</summary>
 		internal static void Awaken ()
 		{
-			foreach (var behaviour in Behaviours ().Where (b => !b.awoken)) {
+			foreach (var behaviour in Active<MonoBehaviour> ().Where (b => !b.awoken)) {
 				behaviour.awoken = true;
 				behaviour.Call ("Awake");
 			}
@@ -69,12 +69,12 @@ namespace UnityEngine.SceneManagement
 		public static void NextFrame ()
 		{
 			time += Frame;
-			foreach (var behaviour in Behaviours ())
+			foreach (var behaviour in Active<MonoBehaviour> ())
 				if (!behaviour.started && behaviour.gameObject.active) {
 					behaviour.started = true;
 					behaviour.Call ("Start");
 				}
-			foreach (var behaviour in Behaviours ())
+			foreach (var behaviour in Active<MonoBehaviour> ())
 				if (behaviour.started && behaviour.gameObject.active)
 					behaviour.Call ("Update");
 			foreach (var invoke in invokes.ToList ())
@@ -85,7 +85,7 @@ namespace UnityEngine.SceneManagement
 			foreach (var running in routines.ToList ())
 				if (routines.Contains (running) && running.due <= time + Early)
 					Step (running);
-			var boxes = objects.Where (o => o.active).SelectMany (o => o.components.OfType<Collider2D> ()).ToList ();
+			var boxes = Active<Collider2D> ();
 			var touching = new HashSet<(Collider2D, Collider2D)> ();
 			foreach (var trigger in boxes.Where (b => b.isTrigger))
 				foreach (var other in boxes.Where (b => b != trigger && Overlap (trigger, b))) {
