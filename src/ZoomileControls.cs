@@ -63,7 +63,7 @@ public class ZoomileControls : MonoBehaviour
     }
     public IEnumerator _delay_speeds()
     {
-        if (!is_speeds_delays) yield return null;
+        if (is_speeds_delays) yield break;
         // Halving and later doubling restores the speed, for example 0.016 to 0.008 for five
         // seconds, then back to 0.016.
         velocity = velocity / 2;
@@ -74,13 +74,14 @@ public class ZoomileControls : MonoBehaviour
     }
     public IEnumerator _pase()
     {
-        if (!is_pasue) yield return null;
+        if (is_pasue) yield break;
         velocity_temp = velocity;
         velocity = 0;
         is_pasue = true;
         yield return new WaitForSeconds(5);
         isPause = false;
         velocity = velocity_temp;
+        is_pasue = false;
     }
     public void pause()
     {
@@ -123,6 +124,8 @@ public class ZoomileControls : MonoBehaviour
             Zoombile.GetComponent<Animator>().runtimeAnimatorController = die;
 
             panel.gameObject.SetActive(false);
+            // The card is gone, so no later answer hits the dying zombie again.
+            id = 0;
             StartCoroutine(dellObject());
         }
         else

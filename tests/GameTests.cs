@@ -147,6 +147,9 @@ public class GameTests
 		Assert.True (Find ("conceptsTutorial").active);
 
 		Program.Run ("check 3 1");
+		Program.Run ("check 3 1");
+		Assert.True (Find ("tutorial").active);
+		Assert.Equal ("Score: 100", TextOf ("txtScore"));
 		Assert.Equal (4, Zombies ().Single ().id);
 		Program.Run ("check 4 1");
 		Assert.False (Find ("tutorial").active);
@@ -206,7 +209,7 @@ public class GameTests
 	[Fact]
 	public void Power_ups_clear_stop_and_slow_the_zombies_until_none_is_left ()
 	{
-		PlayerPrefs.SetString ("shop", "{\"Coint\":0,\"lstItem\":[{\"idItem\":1001,\"soluong\":1},{\"idItem\":1002,\"soluong\":1},{\"idItem\":1003,\"soluong\":1}]}");
+		PlayerPrefs.SetString ("shop", "{\"Coint\":0,\"lstItem\":[{\"idItem\":1001,\"soluong\":1},{\"idItem\":1002,\"soluong\":2},{\"idItem\":1003,\"soluong\":1}]}");
 		Round ();
 		Assert.Equal ("1", TextOf ("btn_3"));
 		var zombie = Zombies ().Single ();
@@ -221,6 +224,9 @@ public class GameTests
 		Assert.Equal (speed / 2, Step (), 3);
 		Program.Click ("btn_2");
 		Assert.Equal (0, Step (), 3);
+		Program.Click ("btn_2");
+		Program.Wait (4.1f);
+		Assert.True (Step () > 0);
 
 		var onScreen = Zombies ();
 		Program.Click ("btn_1");
