@@ -39,7 +39,7 @@ public static class Program
 			Click (argument);
 			break;
 		case "check" when numbers.Length == 2:
-			Controls.instancle?.check (int.Parse (numbers [0]), float.Parse (numbers [1], CultureInfo.InvariantCulture));
+			Controls.instance?.check (int.Parse (numbers [0]), float.Parse (numbers [1], CultureInfo.InvariantCulture));
 			SceneManager.NextFrame ();
 			break;
 		case "wait" when numbers.Length == 1:

@@ -21,7 +21,7 @@ public class BreakControls : MonoBehaviour
     {
         if (other.tag == "zoombie")
         {
-            Controls.instancle.Lose();
+            Controls.instance.Lose();
         }
     }
 }

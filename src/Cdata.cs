@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Cdata : MonoBehaviour
 {
-    public static Cdata instancle;
+    public static Cdata instance;
     public bool isTutorial;
     public bool isSound;
     public bool isMusic;
@@ -14,7 +14,7 @@ public class Cdata : MonoBehaviour
     /// </summary>
     public Cdata()
     {
-        instancle = this;
+        instance = this;
         if (!PlayerPrefs.HasKey("BestScore"))
         {
             PlayerPrefs.SetInt("BestScore", 0);

@@ -13,7 +13,7 @@ using UnionAssets.FLE;
 public class Controls : MonoBehaviour {
 	private bool IsInterstisialsAdReady;
 	public GameObject zoombile;
-	public static Controls instancle;
+	public static Controls instance;
 
 
 	public bool isTutorial;
@@ -105,7 +105,7 @@ public class Controls : MonoBehaviour {
 
 		tutorial.SetActive (false); 
 		isTutorial = true;
-		instancle = this;
+		instance = this;
 		isLose = false;
 		_min = 0;
 		_max = 100;
@@ -121,7 +121,7 @@ public class Controls : MonoBehaviour {
 	/// </summary>
 	public void Start_game()
 	{
-		if (Cdata.instancle.getTutorial ()) {
+		if (Cdata.instance.getTutorial ()) {
 			isTutorial = false;
 			// One zombie every 1.5 seconds, with no delay before the first.
 			InvokeRepeating ("createZoombile", 0f, 1.5f);
@@ -154,7 +154,7 @@ public class Controls : MonoBehaviour {
 
 	void onComplete()
 	{
-		Cdata.instancle.setTutorial ();
+		Cdata.instance.setTutorial ();
 		InvokeRepeating ("createZoombile", 0f, 1.5f);
 	}
 
@@ -173,7 +173,7 @@ public class Controls : MonoBehaviour {
 	void playSound()
 	{
 		gameObject.GetComponent<AudioSource> ().Stop ();
-		if (Cdata.instancle.isMusic) {
+		if (Cdata.instance.isMusic) {
 			gameObject.GetComponent<AudioSource> ().Play ();
 		}
 	}
@@ -190,7 +190,7 @@ public class Controls : MonoBehaviour {
 				lstZoombie [i].GetComponent<ZoomileControls> ().Destroy ();
 				// During the tutorial each hit moves the tutorial on by one step.
 				if (isTutorial) {
-					ControlsTutorial.instancle.upSteps ();
+					ControlsTutorial.instance.upSteps ();
 				}    
 				score = score + (int)(_score * 100);
 				Debug.Log (score);
@@ -215,8 +215,8 @@ public class Controls : MonoBehaviour {
 		}
 		panel.SetActive (true);
 		lblScore.text = score + "";
-		Cdata.instancle.setBestScore (score);
-		lblBestScore.text = Cdata.instancle.getBestScore () + "";
+		Cdata.instance.setBestScore (score);
+		lblBestScore.text = Cdata.instance.getBestScore () + "";
 		// The final score is added to the coins and saved, so every point earned becomes a coin.
 		ControlsShop.It.shop.Coint += score;
 		ControlsShop.It.save_coint ();

@@ -95,7 +95,7 @@ public class ControlsShop : MonoBehaviour {
 		lstButton [0].GetComponentInChildren<Text> ().text = shop.lstItem [2].soluong + "";
 		lstButton [1].GetComponentInChildren<Text> ().text = shop.lstItem [1].soluong + "";
 		lstButton [2].GetComponentInChildren<Text> ().text = shop.lstItem [0].soluong + "";
-		Controls.instancle.Start_game ();
+		Controls.instance.Start_game ();
 	}
 	//Sử dụng đạo cụ
 	public void use_item(GameObject _btn_buy)
@@ -107,7 +107,7 @@ public class ControlsShop : MonoBehaviour {
 			if (shop.lstItem [2].soluong > 0) {
 				shop.lstItem [2].soluong--; 
 				StartCoroutine (RunManHinh.It.startRung ());
-				Controls.instancle._attack_all ();
+				Controls.instance._attack_all ();
 			} else {
 				Debug.LogWarning ("Hết hàng");
 			}
@@ -116,7 +116,7 @@ public class ControlsShop : MonoBehaviour {
 			// btn_2 uses item 1 (1002) to pause every zombie.
 			if (shop.lstItem [1].soluong > 0) {
 				shop.lstItem [1].soluong--; 
-				Controls.instancle.handle_pause ();
+				Controls.instance.handle_pause ();
 			} else {
 				Debug.LogWarning ("Hết hàng");
 			}
@@ -125,7 +125,7 @@ public class ControlsShop : MonoBehaviour {
 			// btn_3 uses item 0 (1001) to slow every zombie.
 			if (shop.lstItem [0].soluong > 0) {
 				shop.lstItem [0].soluong--; 
-				Controls.instancle.handle_delay ();
+				Controls.instance.handle_delay ();
 			} else {
 				Debug.LogWarning ("Hết hàng");
 			}

@@ -14,10 +14,10 @@ public class ControlsTutorial : MonoBehaviour {
 	private int steps ;//bước hưóng dẫn
 	public event onCompleteTutorial complete;
 
-	public static ControlsTutorial instancle;
+	public static ControlsTutorial instance;
 	// Use this for initialization
 	void Start () {
-		instancle = this;
+		instance = this;
 		steps = 0;
 		conceptsTutorial.SetActive (false);
 	}
@@ -52,7 +52,7 @@ public class ControlsTutorial : MonoBehaviour {
 		// Step 2 ends the tutorial; complete is raised with no null check, so a listener must be
 		// added before this step is reached.
 		if (steps == 2) {
-			Controls.instancle.isTutorial = false;
+			Controls.instance.isTutorial = false;
 			gameObject.SetActive (false);
 			complete ();
 		}	

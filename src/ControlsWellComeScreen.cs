@@ -17,19 +17,19 @@ public class ControlsWellComeScreen : MonoBehaviour
 		cdt = new Cdata ();
 		// Stopping first keeps a play-on-awake source silent unless the flag allows it.
 		gameObject.GetComponent<AudioSource> ().Stop ();
-		Debug.Log (Cdata.instancle.isSound + "__" + Cdata.instancle.isMusic);
+		Debug.Log (Cdata.instance.isSound + "__" + Cdata.instance.isMusic);
 		// Playback at start follows the music flag; each switch shows its own flag.
-		if (Cdata.instancle.isMusic) {
+		if (Cdata.instance.isMusic) {
 			gameObject.GetComponent<AudioSource> ().Play ();
 
 		}	
-		if (!Cdata.instancle.isSound) {
+		if (!Cdata.instance.isSound) {
 			tg_sound.GetComponent<Toggle> ().isOn = false;
 		}
-		if (Cdata.instancle.isMusic) {
+		if (Cdata.instance.isMusic) {
 			tg_music.GetComponent<Toggle> ().isOn = true;
 		}	
-		if (!Cdata.instancle.isMusic) {
+		if (!Cdata.instance.isMusic) {
 			tg_music.GetComponent<Toggle> ().isOn = false;
 		}	
 
@@ -64,18 +64,18 @@ public class ControlsWellComeScreen : MonoBehaviour
 		// equal names both branches run.
 		if (_tg.name == tg_sound.name) {
 			if (_tg.GetComponent<Toggle> ().isOn) {
-				Cdata.instancle.setSound (true);
+				Cdata.instance.setSound (true);
 			} else {
-				Cdata.instancle.setSound (false);
+				Cdata.instance.setSound (false);
 			}
 		} 
 		if (_tg.name == tg_music.name) {
 			if (_tg.GetComponent<Toggle> ().isOn) {
 				gameObject.GetComponent<AudioSource> ().Play ();
-				Cdata.instancle.setMusic (true);
+				Cdata.instance.setMusic (true);
 			} else {
 				gameObject.GetComponent<AudioSource> ().Stop ();
-				Cdata.instancle.setMusic (false);
+				Cdata.instance.setMusic (false);
 			}		
 		}
 	}

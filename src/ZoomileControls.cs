@@ -110,8 +110,8 @@ public class ZoomileControls : MonoBehaviour
         Debug.Log(isAttack);
         if (isAttack <= 0)
         {
-            Debug.Log(Cdata.instancle.isSound);
-            if (Cdata.instancle.isSound)
+            Debug.Log(Cdata.instance.isSound);
+            if (Cdata.instance.isSound)
             {
                 this.gameObject.GetComponent<AudioSource>().Play();
             }
@@ -146,7 +146,7 @@ public class ZoomileControls : MonoBehaviour
         // The delay lets the death animation start before the object goes back to the Controls
         // queue.
         yield return new WaitForSeconds(0.5f);
-        Controls.instancle.add_zoombie_que(gameObject);
+        Controls.instance.add_zoombie_que(gameObject);
         StopCoroutine(dellObject());
     }
 

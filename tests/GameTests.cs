@@ -177,7 +177,7 @@ public class GameTests
 		ZoomileControls second = null;
 		for (int i = 0; i < 100 && second == null; i++) {
 			foreach (var other in Zombies ())
-				Controls.instancle.check (other.id, 11);
+				Controls.instance.check (other.id, 11);
 			Program.Wait (1.5f);
 			second = Zombies ().FirstOrDefault (z => Look (z) is "animation/zoombo_9" or "animation/zoombo_10");
 		}
@@ -196,7 +196,7 @@ public class GameTests
 		Assert.True (IsBoss (boss));
 		for (int hit = 0; hit < 3; hit++) {
 			Assert.True (boss.panel.active);
-			Controls.instancle.check (boss.id, 1);
+			Controls.instance.check (boss.id, 1);
 		}
 		Assert.False (boss.panel.active);
 		Assert.Empty (Zombies ());
