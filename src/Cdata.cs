@@ -40,30 +40,25 @@ public class Cdata : MonoBehaviour
 
     public bool getTutorial()
     {
-        bool _isTutorial = false;
         if (!PlayerPrefs.HasKey("isTutorial"))
         {
             PlayerPrefs.SetString("isTutorial", "False");
-            _isTutorial = false;
-            return _isTutorial;
+            return false;
         }
         // Stored as "True" or "False" text, and bool.Parse throws on any other text.
-        _isTutorial = bool.Parse(PlayerPrefs.GetString("isTutorial"));
-        return _isTutorial;
+        return bool.Parse(PlayerPrefs.GetString("isTutorial"));
     }
 
     public int getBestScore()
     {
-        int _bestScore = 0;
         if (!PlayerPrefs.HasKey("BestScore"))
         {
-            _bestScore = 0;
+            return 0;
         }
         else
         {
-            _bestScore = PlayerPrefs.GetInt("BestScore");
+            return PlayerPrefs.GetInt("BestScore");
         }
-        return _bestScore;
     }
     public void setBestScore(int _bstScore)
     {
@@ -83,29 +78,25 @@ public class Cdata : MonoBehaviour
     }
     bool getSound()
     {
-        bool _isSound = false;
         if (!PlayerPrefs.HasKey("sound"))
         {
-            _isSound = true;
+            return true;
         }
         else 
         { 
-            _isSound = bool.Parse(PlayerPrefs.GetString("sound")); 
+            return bool.Parse(PlayerPrefs.GetString("sound")); 
         }
-        return _isSound;
     }
     bool getMusic()
     {
-        bool _isMusic = false;
         if (!PlayerPrefs.HasKey("music"))
         {
-            _isMusic = true;
+            return true;
         }
         else 
         { 
-            _isMusic = bool.Parse(PlayerPrefs.GetString("music"));
+            return bool.Parse(PlayerPrefs.GetString("music"));
         }
-        return _isMusic;
     }
 
     public void setSound(bool _active)

@@ -58,7 +58,7 @@ public class Controls : MonoBehaviour {
 	{
 		for (int i = 0; i<20; i ++)
 		{
-			GameObject _zb = Instantiate (zoombile) as GameObject;
+			GameObject _zb = Instantiate (zoombile);
 			_zb.transform.parent = ZoombieParent.transform;
 			_zb.SetActive (false);
 			lstQueZoombie.Enqueue (_zb);
@@ -81,7 +81,7 @@ public class Controls : MonoBehaviour {
 		if (lstQueZoombie.Count > 0) {
 			_zb = lstQueZoombie.Dequeue ();
 		} else {
-			_zb = Instantiate (zoombile) as GameObject;
+			_zb = Instantiate (zoombile);
 		}
 
 		// Reparenting is needed because a freshly instantiated zombie has no parent yet.
@@ -296,7 +296,7 @@ public class Controls : MonoBehaviour {
 	/// </summary>
 	public void addBoss_type3()
 	{
-		GameObject _zoobo_ = Instantiate (zoombile, new Vector3(4.3f,Random.Range(-0.6f,-1.87f)), Quaternion.identity) as GameObject;
+		GameObject _zoobo_ = Instantiate (zoombile, new Vector3(4.3f,Random.Range(-0.6f,-1.87f)), Quaternion.identity);
 
 		// Random.Range with ints leaves out the upper bound, so i is 1 to 9 and picks one of the
 		// two boss sprites.

@@ -36,8 +36,7 @@ public class ControlsShop : MonoBehaviour {
 			item _item3 = new item ();
 			_item3.idItem = 1003;
 			_item3.soluong = 0;
-			item[] _items = { _item1, _item2, _item3 };
-			shop.lstItem = _items;
+			shop.lstItem = new item[] { _item1, _item2, _item3 };
 			PlayerPrefs.SetString ("shop", JsonConvert.SerializeObject (shop));
 		}
 		txtCOint.text =shop.Coint + "";
@@ -53,8 +52,7 @@ public class ControlsShop : MonoBehaviour {
 	//Mua hàng
 	public void buy_item(GameObject _btn_buy)
 	{
-		string _item = _btn_buy.name;
-		switch (_item) {
+		switch (_btn_buy.name) {
 		case "buy_1":
 			// A balance equal to the price buys.
 			if (shop.Coint >= 1000) {
@@ -98,10 +96,9 @@ public class ControlsShop : MonoBehaviour {
 		Controls.instance.Start_game ();
 	}
 	//Sử dụng đạo cụ
-	public void use_item(GameObject _btn_buy)
+	public void use_item(GameObject _btn)
 	{
-		string _btn = _btn_buy.name;
-		switch (_btn) {
+		switch (_btn.name) {
 		case "btn_1":
 			// btn_1 uses item 2 (1003): shakes the camera and kills every zombie.
 			if (shop.lstItem [2].soluong > 0) {

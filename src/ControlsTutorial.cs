@@ -29,7 +29,7 @@ public class ControlsTutorial : MonoBehaviour {
 		// next to it.
 		if (steps == 0) {
 			conceptsTutorial.SetActive (false);
-			GameObject _zoobo_ = Instantiate (zoombile, new Vector3(4.3f,Random.Range(-0.6f,-1.87f)), Quaternion.identity) as GameObject;
+			GameObject _zoobo_ = Instantiate (zoombile, new Vector3(4.3f,Random.Range(-0.6f,-1.87f)), Quaternion.identity);
 			_zoobo_.GetComponent<ZoomileControls> ().setData("zoombo_2",1,3);
 			_zoobo_.GetComponent<ZoomileControls> ().unPause ();
 			Debug.Log ("stop");
@@ -41,7 +41,7 @@ public class ControlsTutorial : MonoBehaviour {
 			conceptsTutorial.GetComponent<Animator> ().runtimeAnimatorController = animatorunV;
 
 			conceptsTutorial.SetActive (false);
-			GameObject _zoobo_ = Instantiate (zoombile, new Vector3(4.3f,Random.Range(-0.6f,-1.87f)), Quaternion.identity) as GameObject;
+			GameObject _zoobo_ = Instantiate (zoombile, new Vector3(4.3f,Random.Range(-0.6f,-1.87f)), Quaternion.identity);
 			_zoobo_.GetComponent<ZoomileControls> ().setData("zoombo_6",1,4);
 			_zoobo_.GetComponent<ZoomileControls> ().unPause ();
 			Debug.Log ("stop");

@@ -32,13 +32,11 @@ public class ZoomileControls : MonoBehaviour
     public void setData(string _anima, int _type, int _id)
     {
         panel.SetActive(true);
-        RuntimeAnimatorController runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("animation/" + _anima);
-
-        Zoombile.GetComponent<Animator>().runtimeAnimatorController = runtimeAnimatorController;
+        Zoombile.GetComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("animation/" + _anima);
         type = _type;
         id = _id;
         // The card id is padded to four digits, so id 7 loads "mau/mau_0007".
-        panel.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("mau/mau_" + _id.ToString("0000")) as Sprite;
+        panel.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("mau/mau_" + _id.ToString("0000"));
         // Type 1 takes one hit at 0.008 per frame, type 2 two hits at double speed, type 3 three
         // hits at 0.008.
         if (type == 1)
@@ -136,9 +134,8 @@ public class ZoomileControls : MonoBehaviour
     private void getQuesttion()
     {
         // The integer Range excludes its maximum, so ids run from 1 to 10.
-        int _idMau = Random.Range(1, 11);
-        id = _idMau;
-        panel.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("mau/mau_" + id.ToString("0000")) as Sprite;
+        id = Random.Range(1, 11);
+        panel.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("mau/mau_" + id.ToString("0000"));
     }
 
     IEnumerator dellObject()
