@@ -11,7 +11,7 @@ using UnionAssets.FLE;
 /// bosses, and shows the end-game panel.
 /// </summary>
 public class Controls : MonoBehaviour {
-	private bool IsInterstisialsAdReady;
+	private bool IsInterstitialAdReady;
 	public GameObject zoombile;
 	public static Controls instance;
 
@@ -37,7 +37,7 @@ public class Controls : MonoBehaviour {
 	public Text lblScore;//điểm endgame
 	public Text lblBestScore;//điểm cao nhât
 
-	int[] esasy=new int[]{1,2,3,4,5};
+	int[] easy=new int[]{1,2,3,4,5};
 	int[] normal=new int[]{6,7,8,9,10,11};
 
 
@@ -95,7 +95,7 @@ public class Controls : MonoBehaviour {
 	void Start () {
 		GoogleMobileAd.Init();
 		
-		GoogleMobileAd.addEventListener("on_interstitial_ad_loaded", OnInterstisialsLoaded);
+		GoogleMobileAd.addEventListener("on_interstitial_ad_loaded", OnInterstitialAdLoaded);
 		
 		GoogleMobileAd.OnInterstitialLoaded += OnInterstitialLoaded;
 
@@ -131,10 +131,10 @@ public class Controls : MonoBehaviour {
 		}
 	}
 
-	private void OnInterstisialsLoaded()
+	private void OnInterstitialAdLoaded()
 	{
 		
-		IsInterstisialsAdReady=true;
+		IsInterstitialAdReady=true;
 	}
 
 
@@ -223,9 +223,9 @@ public class Controls : MonoBehaviour {
 
 
 		// The flag is cleared before showing so one loaded interstitial is shown only once.
-		if(IsInterstisialsAdReady)
+		if(IsInterstitialAdReady)
 		{
-			IsInterstisialsAdReady =false;
+			IsInterstitialAdReady =false;
 			GoogleMobileAd.ShowInterstitialAd();
 		}
 	}
@@ -324,13 +324,13 @@ public class Controls : MonoBehaviour {
 			// The parity of _num picks the easy or the normal speed set, so each has about even
 			// odds.
 			if (_num % 2 == 0) {
-				_zb.GetComponent<ZoomileControls> ().setData (spriteE [Random.Range (0, spriteE.Length)], 1, esasy [Random.Range (0, esasy.Length)]);
+				_zb.GetComponent<ZoomileControls> ().setData (spriteE [Random.Range (0, spriteE.Length)], 1, easy [Random.Range (0, easy.Length)]);
 			} else {
 				_zb.GetComponent<ZoomileControls> ().setData (spriteE [Random.Range (0, spriteE.Length)], 1, normal [Random.Range (0, normal.Length)]);
 			}
 		} else {
 			if (_num % 2 == 0) {
-				_zb.GetComponent<ZoomileControls> ().setData (spriteN [Random.Range (0, spriteN.Length)], 2, esasy [Random.Range (0, esasy.Length)]);
+				_zb.GetComponent<ZoomileControls> ().setData (spriteN [Random.Range (0, spriteN.Length)], 2, easy [Random.Range (0, easy.Length)]);
 			} else {
 				_zb.GetComponent<ZoomileControls> ().setData (spriteN [Random.Range (0, spriteN.Length)], 2, normal [Random.Range (0, normal.Length)]);
 			}
@@ -368,7 +368,7 @@ public class Controls : MonoBehaviour {
 		for (int i = 0; i < lstZombo.Length; i++) {
 			if (lstZombo [i].active) {
 				Debug.Log (lstZombo.Length);
-				StartCoroutine (lstZombo [i].GetComponent<ZoomileControls> ()._pase ());
+				StartCoroutine (lstZombo [i].GetComponent<ZoomileControls> ()._pause ());
 			}
 		}
 	}

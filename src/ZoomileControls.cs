@@ -17,9 +17,9 @@ public class ZoomileControls : MonoBehaviour
     int type;
     public bool lose;
     bool isPause;
-    int isAttack;
+    int hitsLeft;
     bool is_speeds_delays;
-    bool is_pasue;
+    bool is_pause;
     float velocity_temp;
 
 
@@ -41,17 +41,17 @@ public class ZoomileControls : MonoBehaviour
         // hits at 0.008.
         if (type == 1)
         {
-            isAttack = 1;
+            hitsLeft = 1;
             velocity = 0.008f;
         }
         if (type == 2)
         {
-            isAttack = 2;
+            hitsLeft = 2;
             velocity = 0.016f;
         }
         if (type == 3)
         {
-            isAttack = 3;
+            hitsLeft = 3;
             velocity = 0.008f;
         }
     }
@@ -70,16 +70,16 @@ public class ZoomileControls : MonoBehaviour
         velocity = velocity * 2;
         is_speeds_delays = false;
     }
-    public IEnumerator _pase()
+    public IEnumerator _pause()
     {
-        if (is_pasue) yield break;
+        if (is_pause) yield break;
         velocity_temp = velocity;
         velocity = 0;
-        is_pasue = true;
+        is_pause = true;
         yield return new WaitForSeconds(5);
         isPause = false;
         velocity = velocity_temp;
-        is_pasue = false;
+        is_pause = false;
     }
     public void pause()
     {
@@ -104,9 +104,9 @@ public class ZoomileControls : MonoBehaviour
     public void Destroy()
     {
         // Each call uses up one hit. Remaining hits get a new colour card instead of death.
-        isAttack--;
-        Debug.Log(isAttack);
-        if (isAttack <= 0)
+        hitsLeft--;
+        Debug.Log(hitsLeft);
+        if (hitsLeft <= 0)
         {
             Debug.Log(Cdata.instance.isSound);
             if (Cdata.instance.isSound)
@@ -128,10 +128,10 @@ public class ZoomileControls : MonoBehaviour
         }
         else
         {
-            getQuesttion();
+            getQuestion();
         }
     }
-    private void getQuesttion()
+    private void getQuestion()
     {
         // The integer Range excludes its maximum, so ids run from 1 to 10.
         id = Random.Range(1, 11);
